@@ -36,17 +36,15 @@ public class Rules {
 		Assert.True (Camera.main.GetComponent<Grayscale> ().enabled);
 	}
 
+	// Held during a ride and a pause is in the jobs' own tests.
 	[Fact]
-	public void TickIsHeldDuringARideAPauseAndAfterLosing () {
-		foreach (string hold in new[] { "touch Player Card", Pause, "touch Player Laser" }) {
-			Begin ("", true);
-			Spawn (s => s.card, -2f);
-			Do (hold);
-			Main.timer = 1;
-			Do ("frames 10");
-			Assert.Equal (0, Main.score);
-			Assert.Equal (75f, Main.speed);
-		}
+	public void TickIsHeldAfterLosing () {
+		Begin ("", true);
+		Do ("touch Player Laser");
+		Main.timer = 1;
+		Do ("frames 10");
+		Assert.Equal (0, Main.score);
+		Assert.Equal (75f, Main.speed);
 	}
 
 	[Fact]
