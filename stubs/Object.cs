@@ -12,8 +12,8 @@ namespace UnityEngine {
 		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation) {
 			GameObject clone = new GameObject (original.name + "(Clone)", false);
 			clone.tag = original.tag;
-			clone.parts.Clear ();
-			foreach (Component part in original.parts) {
+			// The clone has its own Transform, placed below; the other parts are copied.
+			foreach (Component part in original.parts.GetRange (1, original.parts.Count - 1)) {
 				Component copy = part.Copy ();
 				copy.gameObject = clone;
 				clone.parts.Add (copy);
