@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves a prop along x at a random speed and repositions it once it is more than 8 units ahead of
+/// Moves a prop along x at a random speed and repositions it once it is more than 8 units past
 /// the camera.
 /// </summary>
 public class CarScript : MonoBehaviour {
@@ -28,7 +28,7 @@ public class CarScript : MonoBehaviour {
 		// Type 1 drifts left at the same speed.
 		if (type == 1) {
 			Vector3 charX = transform.position;
-			if(charX.x - Camera.main.transform.position.x > 8){
+			if(Camera.main.transform.position.x - charX.x > 8){
 				transform.position = new Vector3(Camera.main.transform.position.x + 8, transform.position.y, transform.position.z);
 			}
 			transform.position = new Vector3 (transform.position.x - speed * Time.deltaTime, transform.position.y, transform.position.z);

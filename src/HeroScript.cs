@@ -146,7 +146,7 @@ public class HeroScript : MonoBehaviour {
 				if (!button.Contains (Event.current.mousePosition)) {
 					Rect button2 = new Rect (Screen.width - Perc (20.0f), Screen.height - Perc (20.0f), Perc (20.0f), Perc (20.0f));
 					if (!button2.Contains (Event.current.mousePosition)) {
-						Rect button3 = new Rect (Screen.width - Perc (12.0f), Perc (2.0f), Perc (12.0f), Perc (12.0f));
+						Rect button3 = new Rect (Screen.width - Perc (14.0f), Perc (2.0f), Perc (12.0f), Perc (12.0f));
 						if (!button3.Contains (Event.current.mousePosition)) {
 							if (Input.GetMouseButtonDown (0) && biketimer <= -1) {
 								// A jump raises the meter by 20 to 39, so jumping trades against

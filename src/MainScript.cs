@@ -120,6 +120,8 @@ public class MainScript : MonoBehaviour {
 			}
 			if (hero.GetComponent<HeroScript> ().biketimer > 2.0f) {
 			GetComponent <AudioSource>().pitch = 1.3f;
+			} else {
+				GetComponent <AudioSource>().pitch = 1.0f;
 			}
 		}
 
@@ -206,6 +208,7 @@ public class MainScript : MonoBehaviour {
 			
 			if (GUI.Button (new Rect (Screen.width/2 - Perc(12.0f), Screen.height/2 + Perc(8.0f), Perc(24.0f), Perc(12.0f)), "To menu")) {
 				Save ();
+					Time.timeScale = 1.0f;
 					Application.LoadLevel(0);
 				}
 			} else {
@@ -220,6 +223,7 @@ public class MainScript : MonoBehaviour {
 				
 				if (GUI.Button (new Rect (Screen.width/2 - Perc(12.0f), Screen.height/2 + Perc(8.0f), Perc(24.0f), Perc(12.0f)), "Выход")) {
 					Save();
+					Time.timeScale = 1.0f;
 					Application.LoadLevel(0);
 				}
 			}
@@ -236,6 +240,7 @@ public class MainScript : MonoBehaviour {
 			
 			if(GUI.Button (new Rect(Screen.width - Perc(14.0f), Perc(2.0f), Perc(12.0f), Perc(12.0f)), pauset)){
 				pause = true;
+				Time.timeScale = 0.0f;
 			}
 		}
 	}

@@ -57,12 +57,14 @@ public class PointScript : MonoBehaviour {
         if (myCol.tag == "Point")
         {
             active = true;
+            badactive = false;
             point = myCol.gameObject;
         }
 
         if (myCol.tag == "PointBlue")
         {
             badactive = true;
+            active = false;
             point = myCol.gameObject;
         }
     }

@@ -93,7 +93,7 @@ public class SpawnScript : MonoBehaviour {
             // The int Range excludes 260, so the reset is 200 to 259.
             timer = Random.Range(200, 260);
             // While the bike timer is above 2, the wait is halved so waves come twice as often.
-            if (Camera.main.GetComponent<MainScript>().hero.GetComponent<HeroScript>().biketimer > 2)
+            if (Camera.main.GetComponent<MainScript>().hero != null && Camera.main.GetComponent<MainScript>().hero.GetComponent<HeroScript>().biketimer > 2)
             {
                 timer /= 2;
             }

@@ -97,25 +97,29 @@ public class Jobs {
 	[Fact]
 	public void PauseStopsTheRunSetsTheVolumeAndGoesOnOrBackToTheMenu () {
 		Begin ("", true);
-		Do (Pause);
+		Do (Minus, Minus, Pause);
 		Vector3 floor = GameObject.FindGameObjectWithTag ("Floor").transform.position;
+		Vector3 laser = GameObject.FindGameObjectWithTag ("Laser").transform.position;
 		Do ("frames 200");
 		Assert.True (Main.pause);
 		Assert.Equal (0, Main.score);
+		Assert.Equal (0f, Time.timeScale);
 		Assert.Equal (floor.x, GameObject.FindGameObjectWithTag ("Floor").transform.position.x);
+		Assert.Equal (laser.x, GameObject.FindGameObjectWithTag ("Laser").transform.position.x);
 		Assert.True (Drew ("\"Continue\""));
 
 		Do ("click 783 270", "frames 1");
 		Assert.InRange (Controller.musiclevel, 0.79f, 0.8f);
 		Assert.Equal (Controller.musiclevel, Camera.main.GetComponent<AudioSource> ().volume);
 
-		Do (Continue, "frames 1");
+		Do (Continue);
 		Assert.False (Main.pause);
 		Assert.Equal (1f, Time.timeScale);
 
 		Spawn (s => s.coin, -2f);
 		Do ("touch Player Coin", Pause, PauseToMenu, "frames 1");
 		Assert.NotNull (Camera.main.GetComponent<MenuScript> ());
+		Assert.Equal (1f, Time.timeScale);
 		Assert.Contains ("money=1", Saved);
 	}
 
