@@ -98,14 +98,14 @@ public class Jobs {
 	public void PauseStopsTheRunSetsTheVolumeAndGoesOnOrBackToTheMenu () {
 		Begin ("", true);
 		Do (Minus, Minus, Pause);
-		Vector3 floor = GameObject.FindGameObjectWithTag ("Floor").transform.position;
-		Vector3 laser = GameObject.FindGameObjectWithTag ("Laser").transform.position;
+		Vector3 floor = Tagged<Transform> ("Floor").position;
+		Vector3 laser = Tagged<Transform> ("Laser").position;
 		Do ("frames 200");
 		Assert.True (Main.pause);
 		Assert.Equal (0, Main.score);
 		Assert.Equal (0f, Time.timeScale);
-		Assert.Equal (floor.x, GameObject.FindGameObjectWithTag ("Floor").transform.position.x);
-		Assert.Equal (laser.x, GameObject.FindGameObjectWithTag ("Laser").transform.position.x);
+		Assert.Equal (floor.x, Tagged<Transform> ("Floor").position.x);
+		Assert.Equal (laser.x, Tagged<Transform> ("Laser").position.x);
 		Assert.True (Drew ("\"Continue\""));
 
 		Do ("click 783 270", "frames 1");
@@ -174,7 +174,7 @@ public class Jobs {
 		Assert.Equal ("Bike", Hero.GetComponent<Animator> ().state);
 		Assert.True (Hero.transform.position.y > -4.2f);
 		Assert.Equal (1.3f, Camera.main.GetComponent<AudioSource> ().pitch);
-		Assert.Equal (6f, GameObject.FindGameObjectWithTag ("Floor").GetComponent<ParallaxScript> ().speed);
+		Assert.Equal (6f, Tagged<ParallaxScript> ("Floor").speed);
 		float speed = Main.speed;
 		Do ("frames 300");
 		Assert.Equal (speed, Main.speed);
@@ -182,7 +182,7 @@ public class Jobs {
 
 		Until (() => Hero.GetComponent<BoxCollider2D> ().enabled, 400);
 		Do ("frames 1");
-		Assert.Equal (2f, GameObject.FindGameObjectWithTag ("Floor").GetComponent<ParallaxScript> ().speed);
+		Assert.Equal (2f, Tagged<ParallaxScript> ("Floor").speed);
 
 		Spawn (s => s.wall, -2f);
 		Do ("touch Player Wall");
@@ -192,7 +192,7 @@ public class Jobs {
 	[Fact]
 	public void WavesComeSceneryScrollsCarsDriftBulletsStopAndSpritesHideOnLosing () {
 		Begin ("", true);
-		GameObject obstacle = GameObject.FindGameObjectWithTag ("Wall") ?? Named ("Turret(Clone)") ?? Named ("Platform(Clone)") ?? Named ("Long platform(Clone)");
+		GameObject obstacle = Obstacle ();
 		Assert.NotNull (obstacle);
 		float x = obstacle.transform.position.x;
 		Do ("frames 30");
@@ -208,7 +208,7 @@ public class Jobs {
 		Assert.Null (GameObject.FindGameObjectWithTag ("Bullet"));
 
 		Do ("touch Player Laser", "frames 1");
-		Assert.False (GameObject.FindGameObjectWithTag ("Zone").GetComponent<SpriteRenderer> ().enabled);
+		Assert.False (Tagged<SpriteRenderer> ("Zone").enabled);
 	}
 
 	[Fact]
@@ -230,9 +230,9 @@ public class Jobs {
 		Begin ("", true);
 		Do (Minus, Minus);
 		Assert.True (Main.speed < 60f);
-		Vector3 laser = GameObject.FindGameObjectWithTag ("Laser").transform.position;
+		Vector3 laser = Tagged<Transform> ("Laser").position;
 		Do ("frames 60");
-		Assert.True (GameObject.FindGameObjectWithTag ("Laser").transform.position.x > laser.x);
+		Assert.True (Tagged<Transform> ("Laser").position.x > laser.x);
 	}
 
 	[Fact]

@@ -59,6 +59,11 @@ static class Play {
 		return GameObject.FindGameObjectWithTag (tag).GetComponent<T> ();
 	}
 
+	// The wall, turret or platform of the run's first wave.
+	public static GameObject Obstacle () {
+		return GameObject.FindGameObjectWithTag ("Wall") ?? Named ("Turret(Clone)") ?? Named ("Platform(Clone)") ?? Named ("Long platform(Clone)");
+	}
+
 	public static MainScript Main {
 		get { return Camera.main.GetComponent<MainScript> (); }
 	}

@@ -131,9 +131,9 @@ public class Rules {
 			Main.timer = 10000;
 			Main.speed = hold == "frames 1" ? 60 : 50;
 			Do (hold);
-			Vector3 laser = GameObject.FindGameObjectWithTag ("Laser").transform.position;
+			Vector3 laser = Tagged<Transform> ("Laser").position;
 			Do ("frames 30");
-			Assert.Equal (laser.x, GameObject.FindGameObjectWithTag ("Laser").transform.position.x);
+			Assert.Equal (laser.x, Tagged<Transform> ("Laser").position.x);
 		}
 
 		Begin ("", true);
@@ -162,10 +162,10 @@ public class Rules {
 	public void FloorLoopsPastMinus826AndOtherSceneryGoesPastThirtyUnits () {
 		Begin ("", true);
 		GameObject floor = GameObject.FindGameObjectWithTag ("Floor");
-		GameObject first = GameObject.FindGameObjectWithTag ("Wall") ?? Named ("Turret(Clone)") ?? Named ("Platform(Clone)") ?? Named ("Long platform(Clone)");
+		GameObject first = Obstacle ();
 		Until (() => !Host.objects.Contains (floor), 500);
 		Assert.True (floor.transform.position.x < -8.26f);
-		Assert.Equal (-1.58f, GameObject.FindGameObjectWithTag ("Floor").transform.position.x, 1);
+		Assert.Equal (-1.58f, Tagged<Transform> ("Floor").position.x, 1);
 
 		Until (() => !Host.objects.Contains (first), 5000);
 		Assert.InRange (first.transform.position.x, -30.2f, -30f);
