@@ -19,16 +19,14 @@ public class CarScript : MonoBehaviour {
 		// Type 0 drifts right and is put back 8 units behind the camera when it gets too far
 		// ahead, so it loops past the view.
 		if (type == 0) {
-			Vector3 charX = transform.position;
-			if(charX.x - Camera.main.transform.position.x > 8){
+			if(transform.position.x - Camera.main.transform.position.x > 8){
 				transform.position = new Vector3(Camera.main.transform.position.x -8, transform.position.y, transform.position.z);
 			}
 			transform.position = new Vector3 (transform.position.x + speed * Time.deltaTime, transform.position.y, transform.position.z);
 		}
 		// Type 1 drifts left at the same speed.
 		if (type == 1) {
-			Vector3 charX = transform.position;
-			if(Camera.main.transform.position.x - charX.x > 8){
+			if(Camera.main.transform.position.x - transform.position.x > 8){
 				transform.position = new Vector3(Camera.main.transform.position.x + 8, transform.position.y, transform.position.z);
 			}
 			transform.position = new Vector3 (transform.position.x - speed * Time.deltaTime, transform.position.y, transform.position.z);

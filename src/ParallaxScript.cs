@@ -48,8 +48,7 @@ public class ParallaxScript : MonoBehaviour {
             // one is removed.
             if (type == 1)
             {
-                Vector3 pos = this.transform.position;
-                if (pos.x < -8.26f)
+                if (this.transform.position.x < -8.26f)
                 {
                     GameObject.Instantiate(pol, new Vector3(-1.58f, this.transform.position.y, 6f), this.transform.rotation);
                     GameObject.Destroy(this.gameObject);
