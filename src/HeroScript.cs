@@ -15,9 +15,8 @@ public class HeroScript : MonoBehaviour {
 	/// pixels.
 	/// </summary>
 	public static float Perc (float rate){
-		float myRate = Screen.height <= Screen.width ? Screen.height: Screen.width;
-		float one = myRate / 100.0f;
-		return one * rate;
+		float shorterSide = Screen.height <= Screen.width ? Screen.height: Screen.width;
+		return shorterSide / 100.0f * rate;
 	}
 	// Use this for initialization
 	private void Start () {

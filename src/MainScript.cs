@@ -34,9 +34,8 @@ public class MainScript : MonoBehaviour {
 	/// Gives a percentage of the shorter screen side, used to size and place all GUI elements.
 	/// </summary>
 	public static float Perc (float rate){
-		float myRate = Screen.height <= Screen.width ? Screen.height: Screen.width;
-		float one = myRate / 100.0f;
-		return one * rate;
+		float shorterSide = Screen.height <= Screen.width ? Screen.height: Screen.width;
+		return shorterSide / 100.0f * rate;
 	}
 	
 	// Use this for initialization

@@ -35,9 +35,8 @@ public class MenuScript : MonoBehaviour {
     /// both orientations. Example: on 1920x1080, Perc(6) is 1080/100*6 = 64.8.
     /// </summary>
     public static float Perc (float rate){
-        float P	= (Screen.height<=Screen.width)?Screen.height:Screen.width;
-        float Res = P/100f;
-        return Res*rate;
+        float shorterSide = (Screen.height<=Screen.width)?Screen.height:Screen.width;
+        return shorterSide/100f*rate;
     }
 
 	// Use this for initialization
