@@ -141,12 +141,12 @@ public class HeroScript : MonoBehaviour {
 	private void OnGUI(){
 		if (!Camera.main.GetComponent<MainScript> ().pause && !Camera.main.GetComponent<MainScript> ().lose) {
 			if (!jump) {
-				Rect button = new Rect (0, Screen.height - Perc (20.0f), Perc (20.0f), Perc (20.0f));
-				if (!button.Contains (Event.current.mousePosition)) {
-					Rect button2 = new Rect (Screen.width - Perc (20.0f), Screen.height - Perc (20.0f), Perc (20.0f), Perc (20.0f));
-					if (!button2.Contains (Event.current.mousePosition)) {
-						Rect button3 = new Rect (Screen.width - Perc (14.0f), Perc (2.0f), Perc (12.0f), Perc (12.0f));
-						if (!button3.Contains (Event.current.mousePosition)) {
+				Rect plusButton = new Rect (0, Screen.height - Perc (20.0f), Perc (20.0f), Perc (20.0f));
+				if (!plusButton.Contains (Event.current.mousePosition)) {
+					Rect minusButton = new Rect (Screen.width - Perc (20.0f), Screen.height - Perc (20.0f), Perc (20.0f), Perc (20.0f));
+					if (!minusButton.Contains (Event.current.mousePosition)) {
+						Rect pauseButton = new Rect (Screen.width - Perc (14.0f), Perc (2.0f), Perc (12.0f), Perc (12.0f));
+						if (!pauseButton.Contains (Event.current.mousePosition)) {
 							if (Input.GetMouseButtonDown (0) && biketimer <= -1) {
 								// A jump raises the meter by 20 to 39, so jumping trades against
 								// the lower limit.
