@@ -3,7 +3,7 @@ using UnityStandardAssets.ImageEffects;
 using Xunit;
 using static Play;
 
-// The rules the jobs rest on.
+// The rules the features rest on.
 public class Rules {
 	[Fact]
 	public void MeterBandsSetTheTimeScaleAndEffectsAndTheBordersKeepThePreviousOne () {
@@ -36,7 +36,7 @@ public class Rules {
 		Assert.True (Camera.main.GetComponent<Grayscale> ().enabled);
 	}
 
-	// Held during a ride and a pause is in the jobs' own tests.
+	// Held during a ride and a pause is in the features' own tests.
 	[Fact]
 	public void TickIsHeldAfterLosing () {
 		Begin ("", true);

@@ -3,8 +3,8 @@ using UnityStandardAssets.ImageEffects;
 using Xunit;
 using static Play;
 
-// One test a job of DESIGN.md, each from the start of the game.
-public class Jobs {
+// One test for each thing the game does, each from the start of the game.
+public class Features {
 	[Fact]
 	public void MenuShowsItsButtonsInTheSavedLanguageStartsTheRunAndQuits () {
 		Begin ("lang=1");
